@@ -11,5 +11,6 @@ public class ExitButton : MonoBehaviour {
 			GameManager.recorder.LogEventName(GameManager.sessionID, EventNames.Names.challengeExitButtonPressed);
 		else
 			GameManager.recorder.LogEventName(GameManager.sessionID, EventNames.Names.tutorialExitButtonPressed);
+		GameManager.exitMenu.SetActive(true);
 	}
 }

@@ -10,5 +10,6 @@ public class ExitNoButton : MonoBehaviour {
 			GameManager.recorder.LogEventName(GameManager.sessionID, EventNames.Names.challengeExitUnconfirmed);
 		else
 			GameManager.recorder.LogEventName(GameManager.sessionID, EventNames.Names.tutorialExitUnconfirmed);
+		GameManager.exitMenu.SetActive(false);
 	}
 }

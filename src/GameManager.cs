@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Central static game state: levels, timers, UI references and session flow. It assumes a single
@@ -83,6 +84,7 @@ public class GameManager : MonoBehaviour
         }
 		
 		offTrackTimer = OFF_TRACK_TIMEOUT_DURATION;
+		standbyTimer = STANDBY_TIMEOUT_DURATION;
 		
 		// GameObject.Find only returns active objects, so these must start active in the scene.
 		// GoToMainMenu hides them afterward.
@@ -260,6 +262,17 @@ public class GameManager : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Shows the start screen of the loaded level: its banner on the splash screen and the play button.
+	/// </summary>
+	public static void ShowLevelStart()
+	{
+		splashScreen.SetActive(true);
+		splashScreen.GetComponent<Text>().text = LevelStartMessage();
+		playButton.SetActive(true);
+		hud.SetActive(false);
+	}
+
 	/// <summary>
 	/// Tears down any level and shows only the main menu. Every UI reference from Start must be set
 	/// before this runs.
