@@ -57,7 +57,7 @@ namespace UnityEngine
 			foreach (GameObject gone in doomed)
 			{
 				gone.transform.parent = null;
-				scene.RemoveAll(g => gone.Subtree().Contains(g));
+				scene.RemoveAll(gone.Subtree().ToList().Contains);
 			}
 			doomed.Clear();
 		}
