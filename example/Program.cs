@@ -42,7 +42,7 @@ public static class Program
 			if (!shown)
 				Console.WriteLine("that button is not on the screen");
 			scene.Wait(Scene.FrameTime);
-			Console.WriteLine("shows: " + string.Join(", ", scene.ui.Where(g => g.activeInHierarchy).Select(g => g.name)) + (DelayedNTSplash.splash.enabled ? ", not-tracking splash" : ""));
+			Console.WriteLine("shows: " + string.Join(", ", scene.Shown()) + (DelayedNTSplash.splash.enabled ? ", not-tracking splash" : ""));
 			if (GameManager.splashScreen.activeInHierarchy)
 				Console.WriteLine("splash: " + GameManager.splashScreen.GetComponent<Text>().text.Replace("\n", " ").Trim());
 			if (GameManager.hud.activeInHierarchy)

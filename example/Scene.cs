@@ -17,7 +17,7 @@ public class Scene
 	public Camera camera;
 	public TrackableBehaviour target;
 	public GameObject[] mazes = new GameObject[7];
-	public List<GameObject> ui = new List<GameObject>();
+	private List<GameObject> ui = new List<GameObject>();
 
 	public Scene()
 	{
@@ -119,6 +119,9 @@ public class Scene
 		ui.Add(go);
 		return go;
 	}
+
+	/// <summary>The names of the UI objects that show.</summary>
+	public string[] Shown() => ui.Where(g => g.activeInHierarchy).Select(g => g.name).ToArray();
 
 	/// <summary>Taps a button that shows, with its arguments; false where it is hidden.</summary>
 	public bool Press(string name, params object[] args)

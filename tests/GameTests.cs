@@ -48,9 +48,9 @@ public class GameTests
 		scene.Wait(Scene.FrameTime);
 	}
 
-	private string[] Shown() => scene.ui.Where(g => g.activeInHierarchy).Select(g => g.name).ToArray();
+	private static string[] Logged() => File.ReadAllLines(Path.Combine(Application.persistentDataPath, "events.csv"));
 
-	private static string LastLogged() => File.ReadLines(Path.Combine(Application.persistentDataPath, "events.csv")).Last();
+	private static string LastLogged() => Logged().Last();
 
 	private static string Splash() => GameManager.splashScreen.GetComponent<Text>().text;
 
@@ -58,7 +58,7 @@ public class GameTests
 	public void StartUpShowsOnlyTheMainMenu()
 	{
 		Begin();
-		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, Shown());
+		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, scene.Shown());
 		Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.focusMode);
 		Assert.Equal(new Vector3(640, 504, 0), scene.cursor.transform.position);
 	}
@@ -174,7 +174,7 @@ public class GameTests
 		scene.bee.transform.position = Vector3.zero;
 		scene.Wait(Scene.FrameTime);
 		Touch("Flower1");
-		string[] lines = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "events.csv"));
+		string[] lines = Logged();
 		Assert.Equal(2, lines.Length);
 		string[] fields = lines[1].Split(',');
 		Assert.True(DateTime.Now - DateTime.Parse(fields[0]) < TimeSpan.FromMinutes(1));
@@ -229,9 +229,9 @@ public class GameTests
 		Assert.NotEqual(tutorial, GameManager.sessionID);
 		Assert.Equal(new Vector3(0, 1, -20), scene.bee.transform.position);
 		Assert.Equal(GameManager.LevelStartMessage(), Splash());
-		Assert.Equal(new[] { "InGameUI", "SplashScreen", "PlayButton", "ExitButton" }, Shown());
+		Assert.Equal(new[] { "InGameUI", "SplashScreen", "PlayButton", "ExitButton" }, scene.Shown());
 		scene.Press("PlayButton");
-		Assert.Equal(new[] { "InGameUI", "HUD", "ExitButton" }, Shown());
+		Assert.Equal(new[] { "InGameUI", "HUD", "ExitButton" }, scene.Shown());
 		scene.Wait(1f);
 		Assert.Equal(35 - 1, GameManager.gameTimerSeconds, 3);
 	}
@@ -246,7 +246,7 @@ public class GameTests
 		Touch("Finish");
 		Assert.EndsWith("," + levelEnd + ",", LastLogged());
 		Assert.Equal(level + 1, GameManager.lvlNo);
-		Assert.Equal(new[] { "InGameUI", "SplashScreen", "RatingButtons", "ExitButton" }, Shown());
+		Assert.Equal(new[] { "InGameUI", "SplashScreen", "RatingButtons", "ExitButton" }, scene.Shown());
 		scene.Press("RatingButtons", 4);
 		Assert.EndsWith(",levelRated,4", LastLogged());
 		Assert.True(GameManager.playButton.activeSelf);
@@ -261,7 +261,7 @@ public class GameTests
 		Touch("Finish");
 		Assert.EndsWith("," + sessionEnd + ",", LastLogged());
 		scene.Press("RatingButtons", 5);
-		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, Shown());
+		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, scene.Shown());
 	}
 
 	[Theory]
@@ -279,10 +279,10 @@ public class GameTests
 		scene.Press("ExitButton");
 		scene.Press("Yes");
 		Assert.EndsWith("," + session + "ExitConfirmed,", LastLogged());
-		Assert.Equal(new[] { "InGameUI", "SplashScreen", "RatingButtons", "ExitButton" }, Shown());
+		Assert.Equal(new[] { "InGameUI", "SplashScreen", "RatingButtons", "ExitButton" }, scene.Shown());
 		scene.Press("ExitButton");
 		scene.Press("Yes");
-		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, Shown());
+		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, scene.Shown());
 	}
 
 	[Fact]
@@ -299,7 +299,7 @@ public class GameTests
 		scene.Wait(1.9f);
 		Assert.False(GameManager.imageTargetNotFound.activeInHierarchy);
 		scene.Wait(28.2f);
-		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, Shown());
+		Assert.Equal(new[] { "MainMenu", "ChallengeButton", "TutorialButton" }, scene.Shown());
 		Assert.EndsWith(",challengeSessionEndByOfftrackTimeout,", LastLogged());
 	}
 
