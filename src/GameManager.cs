@@ -84,7 +84,6 @@ public class GameManager : MonoBehaviour
         }
 		
 		offTrackTimer = OFF_TRACK_TIMEOUT_DURATION;
-		standbyTimer = STANDBY_TIMEOUT_DURATION;
 		
 		// GameObject.Find only returns active objects, so these must start active in the scene.
 		// GoToMainMenu hides them afterward.
@@ -124,6 +123,7 @@ public class GameManager : MonoBehaviour
 		BeeManager.ResetPosition();
 		GameManager.gameInProgress = false;
 		ResetOffTrackTimeout();
+		GameManager.standbyTimer = STANDBY_TIMEOUT_DURATION;
 		BeeManager.miteCount = 0;
 		GameManager.playerScore = 0;
 	}

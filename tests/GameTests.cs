@@ -310,6 +310,11 @@ public class GameTests
 	{
 		Input.acceleration = new Vector3(0, -0.34f, -0.92f);
 		Play(device: device);
+		// A level finished part way through the countdown leaves the next one the whole two seconds.
+		scene.Wait(1.5f);
+		Touch("Finish");
+		scene.Press("RatingButtons", 4);
+		scene.Press("PlayButton");
 		scene.Wait(1.9f);
 		Assert.False(GameManager.ratingButtons.activeSelf);
 		scene.Wait(0.2f);
