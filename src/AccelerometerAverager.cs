@@ -13,10 +13,6 @@ public class AccelerometerAverager : MonoBehaviour
 	public List<float> z_hist = new List<float>();
 	public int sampleCount;
 	public float avg_x, avg_y, avg_z;
-
-	private float count_floatx, count_floaty, count_floatz;
-
-	private string y_hist_content;
 	
 	// performs initial setup of variables
 	void Start () 
@@ -52,7 +48,6 @@ public class AccelerometerAverager : MonoBehaviour
 		tempx = 0;
 		tempy = 0;
 		tempz = 0;
-		y_hist_content = string.Empty;
 		for (int i = 0; i < x_hist.Count; i++)
 		{
 			tempx = tempx + x_hist[i];
@@ -60,7 +55,6 @@ public class AccelerometerAverager : MonoBehaviour
 		for (int j = 0; j < y_hist.Count; j++)
 		{
 			tempy = tempy + y_hist[j];
-			y_hist_content = y_hist_content + y_hist[j].ToString() + " ";
 		}
 		for (int k = 0; k < z_hist.Count; k++)
 		{
@@ -68,12 +62,8 @@ public class AccelerometerAverager : MonoBehaviour
 		}
 
 		// Every list already holds the sample added this frame, so these divisors are never zero.
-		count_floatx = x_hist.Count;
-		count_floaty = y_hist.Count;
-		count_floatz = z_hist.Count;
-
-    	avg_x = tempx / count_floatx;
-    	avg_y = tempy / count_floaty;
-    	avg_z = tempz / count_floatz;
+    	avg_x = tempx / x_hist.Count;
+    	avg_y = tempy / y_hist.Count;
+    	avg_z = tempz / z_hist.Count;
     }
 }
