@@ -10,7 +10,6 @@ public class Autofocus : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
         bool success = CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
         // A false result means the mode is not supported; only a log line follows.
         if (!success)
