@@ -18,7 +18,7 @@ public class FruitsManager : MonoBehaviour
 
     void OnTriggerEnter(Collider player)
     {
-        if (player.GetComponent<Collider>().tag == "Player")
+        if (player.tag == "Player")
         {
             // Level 6 logs every touch, including repeats after the first.
             if (GameManager.lvlNo == 6)
